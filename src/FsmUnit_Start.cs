@@ -16,6 +16,7 @@ public class FsmUnit_Start : FsmUnit
 
     GameData.instance.currentScore = 0;
     stage.ui.OnScoring();
+    stage.ui.GamePlay();
     stage.ChangeState( GameEnum.StageFsmType.GenerateBlocks );
   }
 }
