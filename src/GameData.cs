@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Scores and the saved board, one for the program.
+/// Scores and the saved board, one for the program. Loads the save when it wakes and writes the
+/// board when the application pauses or quits.
 /// </summary>
 public class GameData : MonoBehaviour
 {
@@ -45,5 +46,33 @@ public class GameData : MonoBehaviour
   private void Awake()
   {
     instance = this;
+    SaveLoader.Load();
+  }
+
+  private void OnApplicationPause( bool pause )
+  {
+    if( pause ) {
+      save();
+    }
+  }
+
+  private void OnApplicationQuit()
+  {
+    save();
+  }
+
+  private void save()
+  {
+    infors.Clear();
+    for( int y = 0 ; y < stage.maxY ; ++y ) {
+      for( int x = 0 ; x < stage.maxX ; ++x ) {
+        var guide = stage.GetGuide( x, y );
+        if( null != guide.block ) {
+          infors.Add( new BlockInfo( x, y, guide.block.color ) );
+        }
+      }
+    }
+
+    SaveLoader.Save();
   }
 }
