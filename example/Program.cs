@@ -1,8 +1,14 @@
-// The start: does the engine's part for the game, one typed command a line, and prints the
-// screen after each. --platform Android or IPhonePlayer runs it as on that device.
+// The start: does the engine's part for the game (or, with "inventory", for NGUI's inventory
+// example), one typed command a line, and prints the screen after each.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+
+public interface IScene
+{
+  void Run( string line );
+  string Screen();
+}
 
 public static class Program
 {
@@ -15,7 +21,12 @@ public static class Program
       rest.RemoveRange( at, 2 );
     }
 
-    var scene = new Scene();
+    IScene scene;
+    if( 0 < rest.Count && "inventory" == rest[ 0 ] ) {
+      scene = new InventoryScene( rest.GetRange( 1, rest.Count - 1 ).ConvertAll( int.Parse ).ToArray() );
+    } else {
+      scene = new Scene();
+    }
     Console.WriteLine( scene.Screen() );
 
     for( string line ; null != ( line = Console.ReadLine() ) ; ) {

@@ -6,7 +6,7 @@ using System.Globalization;
 using System.Text;
 using UnityEngine;
 
-public class Scene
+public class Scene : IScene
 {
   public const float frame = 1f / 60;
   // Where FsmUnit_GenerateBlocks deals the three forms, in the stage's object space.
