@@ -1,4 +1,4 @@
-// Stand-in for the ad service: says through Debug.Log what it is asked to show.
+// Stand-in for the ad service: says through Debug.Log what it is asked to prepare and show.
 using UnityEngine;
 
 public class Ads
@@ -7,8 +7,17 @@ public class Ads
   private bool bannerReady;
   private bool interstitialReady;
 
-  public void PrepareBanner() { bannerReady = true; }
-  public void PrepareInterstitial() { interstitialReady = true; }
+  public void PrepareBanner()
+  {
+    bannerReady = true;
+    Debug.Log( "ads: banner prepared" );
+  }
+
+  public void PrepareInterstitial()
+  {
+    interstitialReady = true;
+    Debug.Log( "ads: interstitial prepared" );
+  }
 
   public void ShowBanner()
   {
