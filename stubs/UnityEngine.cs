@@ -466,7 +466,7 @@ namespace UnityEngine
     /// <summary>Not destroyed, enabled and on an active object: a change made earlier in the frame counts.</summary>
     private static bool isLive( Behaviour b )
     {
-      return b.enabled && b.gameObject.activeInHierarchy && components.Contains( b );
+      return b.enabled && b.gameObject.activeInHierarchy && b.gameObject.components.Contains( b );
     }
 
     internal static void Enable( GameObject go )
