@@ -55,7 +55,7 @@ public class GameTests : SceneTest
   public void DropOffTheGridOrOnBlocksSendsTheFormBack()
   {
     var scene = playing();
-    Put( scene, 4, 4, Sky );
+    Put( scene, Sky, 4, 4 );
     int slot = SmallSlot( scene );
     var scale = scene.FormAt( slot ).cTransform.localScale;
     var before = Grid( scene );
@@ -71,7 +71,7 @@ public class GameTests : SceneTest
   public void SquaresOfOneColourClearAndScoreAndANewSetIsDealt()
   {
     var scene = playing();
-    foreach( var cell in new[] { 0, 0, 1, 0, 0, 1, 1, 1 }.Chunk( 2 ) ) Put( scene, cell[ 0 ], cell[ 1 ], Sky );
+    Put( scene, Sky, 0, 0, 1, 0, 0, 1, 1, 1 );
     var square = scene.stage.GetGuide( 0, 0 ).block;
     scene.Run( "drag " + SmallSlot( scene ) + " 5 5" );
     Assert.Null( scene.stage.GetGuide( 0, 0 ).block );
@@ -92,7 +92,7 @@ public class GameTests : SceneTest
   public void SharedCellsOfSquaresScoreOnce()
   {
     var scene = playing();
-    foreach( var cell in new[] { 0, 0, 1, 0, 2, 0, 0, 1, 1, 1, 2, 1, 0, 2, 1, 2 }.Chunk( 2 ) ) Put( scene, cell[ 0 ], cell[ 1 ], Pink );
+    Put( scene, Pink, 0, 0, 1, 0, 2, 0, 0, 1, 1, 1, 2, 1, 0, 2, 1, 2 );
     scene.Run( "drag " + SmallSlot( scene ) + " 5 5" );
     Assert.Equal( 80, GameData.instance.currentScore );
     Assert.Equal( "........", Grid( scene ).Split( '\n' )[ 5 ] );
@@ -148,7 +148,7 @@ public class GameTests : SceneTest
   public void HomeFromPauseClearsTheGameAndKeepsTheBest()
   {
     var scene = playing();
-    foreach( var cell in new[] { 0, 0, 1, 0, 0, 1, 1, 1 }.Chunk( 2 ) ) Put( scene, cell[ 0 ], cell[ 1 ], Pink );
+    Put( scene, Pink, 0, 0, 1, 0, 0, 1, 1, 1 );
     scene.Run( "drag " + SmallSlot( scene ) + " 5 5" );
     scene.Run( "click pause" );
     scene.Run( "click home" );

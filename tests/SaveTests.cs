@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -20,9 +19,9 @@ public class SaveTests : SceneTest
   {
     var scene = new Scene();
     scene.Run( "click play" );
-    foreach( var cell in new[] { 0, 0, 1, 0, 0, 1, 1, 1 }.Chunk( 2 ) ) Put( scene, cell[ 0 ], cell[ 1 ], GameEnum.BlockColor.Sky );
-    Put( scene, 3, 0, GameEnum.BlockColor.Pink );
-    Put( scene, 5, 0, GameEnum.BlockColor.Sky );
+    Put( scene, GameEnum.BlockColor.Sky, 0, 0, 1, 0, 0, 1, 1, 1 );
+    Put( scene, GameEnum.BlockColor.Pink, 3, 0 );
+    Put( scene, GameEnum.BlockColor.Sky, 5, 0 );
     scene.Run( "drag " + SmallSlot( scene ) + " 5 5" );
     var grid = Grid( scene );
     Engine.Broadcast( "OnApplicationPause", true );

@@ -28,12 +28,14 @@ public abstract class SceneTest : IDisposable
     Directory.Delete( data, true );
   }
 
-  /// <summary>Sets a block of the colour on the guide, as FsmUnit_Restart does.</summary>
-  protected static void Put( Scene scene, int x, int y, GameEnum.BlockColor color )
+  /// <summary>Sets a block of the colour on the guide at each x, y pair, as FsmUnit_Restart does.</summary>
+  protected static void Put( Scene scene, GameEnum.BlockColor color, params int[] cells )
   {
-    var block = scene.stage.blockProvider.GetBlock( color );
-    block.cTransform.parent = scene.stage.objectParent;
-    scene.stage.GetGuide( x, y ).block = block;
+    for( int i = 0 ; i < cells.Length ; i += 2 ) {
+      var block = scene.stage.blockProvider.GetBlock( color );
+      block.cTransform.parent = scene.stage.objectParent;
+      scene.stage.GetGuide( cells[ i ], cells[ i + 1 ] ).block = block;
+    }
   }
 
   /// <summary>Fills every free cell in a checkerboard of both colours, so no form fits.</summary>
@@ -41,7 +43,7 @@ public abstract class SceneTest : IDisposable
   {
     for( int y = 0 ; y < scene.stage.maxY ; ++y ) {
       for( int x = 0 ; x < scene.stage.maxX ; ++x ) {
-        if( null == scene.stage.GetGuide( x, y ).block ) Put( scene, x, y, 0 == ( x + y ) % 2 ? GameEnum.BlockColor.Sky : GameEnum.BlockColor.Pink );
+        if( null == scene.stage.GetGuide( x, y ).block ) Put( scene, 0 == ( x + y ) % 2 ? GameEnum.BlockColor.Sky : GameEnum.BlockColor.Pink, x, y );
       }
     }
   }
