@@ -32,9 +32,9 @@ public class BlockForm : BaseBehaviour {
             block.cTransform.localPosition = new Vector3(GameEnum.offset.x * (int)info.x, GameEnum.offset.y * (int)info.y, 0);
             blocks.Add(block);
         }
-        // Half the summed layout coordinates, in world units: with cells at (0,0) and (1,0) and
+        // The mean of the layout coordinates, in world units: with cells at (0,0) and (1,0) and
         // GameEnum.offset.x of 10, offset.x is 5.
-        offset = new Vector3(totalx * GameEnum.offset.x * 0.5f, totaly * GameEnum.offset.y * 0.5f, 0);
+        offset = new Vector3(totalx / blockInfos.Count * GameEnum.offset.x, totaly / blockInfos.Count * GameEnum.offset.y, 0);
         for (int index = 0; index < blocks.Count; index++) {
             Block block = blocks[index];
             block.cTransform.localPosition -= offset;

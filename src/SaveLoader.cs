@@ -54,7 +54,7 @@ public class SaveLoader{
 
 		MemoryStream stream = new MemoryStream();
 		xmlDoc.Save(stream);
-		byte[] data = Encrypt(stream.GetBuffer());
+		byte[] data = Encrypt(stream.ToArray());
 
 		FileStream fs = new FileStream(path, FileMode.Create);
 		fs.Write(data,0,data.Length);
@@ -69,7 +69,7 @@ public class SaveLoader{
 
 		FileStream fs = new FileStream(path,FileMode.Open);
 		byte[] source = new byte[fs.Length];
-		fs.Read(source,0,source.Length);
+		fs.ReadExactly(source,0,source.Length);
 		fs.Close();
 		
 		byte[] xmlData = Decrypt(source);
@@ -200,7 +200,8 @@ public class SaveLoader{
 		
 		byte[] plainBytes = new byte[encryptedBytes.Length];
 		
-		cryptoStream.Read(plainBytes , 0, plainBytes.Length);
+		int plainLength = cryptoStream.ReadAtLeast(plainBytes , plainBytes.Length, false);
+		System.Array.Resize(ref plainBytes, plainLength);
 		
 		memStream.Close();
 		cryptoStream.Close();

@@ -113,6 +113,7 @@ public class Social4GameCenter : SocialRectangle {
 	{
 		GameCenterPlatform.ResetAllAchievements((success) => { 			
 			Debug.Log("Reset All Achievement.");
+			foreach(AchievementScore achievement in achievements.Values) { achievement.Reset(); }
 		});	
 	}
 
@@ -144,6 +145,11 @@ public class Social4GameCenter : SocialRectangle {
 				done = true;
 				Social.Active.ReportProgress(id,100,callback);
 			}
+		}
+
+		public void Reset()
+		{
+			done = false;
 		}
 	}
 }

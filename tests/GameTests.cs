@@ -34,6 +34,9 @@ public class GameTests : SceneTest
     Assert.StartsWith( "panels: play\nplay score: 0\nplay best: 0", scene.Screen() );
     Assert.Equal( 3, scene.stage.data.forms.Count );
     Assert.All( Enumerable.Range( 0, 3 ), slot => Assert.NotNull( scene.FormAt( slot ) ) );
+    // The two forms left in the pool too: each of the five is centred on its own position.
+    var forms = scene.stage.data.forms.Concat( Enumerable.Range( 0, 2 ).Select( i => scene.stage.formProvider.GetBlockForm( scene.stage.blockProvider.GetBlock ) ) );
+    Assert.All( forms, form => Assert.Equal( Vector3.zero, form.blocks.Aggregate( Vector3.zero, ( sum, block ) => sum + block.cTransform.localPosition ) ) );
   }
 
   [Fact]

@@ -22,6 +22,8 @@ public class SaveTests : SceneTest
     Put( scene, GameEnum.BlockColor.Sky, 0, 0, 1, 0, 0, 1, 1, 1 );
     Put( scene, GameEnum.BlockColor.Pink, 3, 0 );
     Put( scene, GameEnum.BlockColor.Sky, 5, 0 );
+    Put( scene, GameEnum.BlockColor.Pink, 0, 7, 2, 7, 4, 7, 6, 7 );
+    Put( scene, GameEnum.BlockColor.Sky, 1, 7, 3, 7, 5, 7, 7, 7 );
     scene.Run( "drag " + SmallSlot( scene ) + " 5 5" );
     var grid = Grid( scene );
     Engine.Broadcast( "OnApplicationPause", true );
