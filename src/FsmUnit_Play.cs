@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class FsmUnit_Play : FsmUnit
 {
-  private const int additioanalDepth = 500;
+  private const int additionalDepth = 500;
 
   private int touchGuideLayer;
   private int touchBlockFormLayer;
@@ -85,7 +85,7 @@ public class FsmUnit_Play : FsmUnit
       selectedFormPos = selectedForm.cTransform.localPosition;
       selectedFormScale = selectedForm.cTransform.localScale;
       // Lifts the held form above grid blocks while dragged.
-      selectedForm.AddDepth( additioanalDepth );
+      selectedForm.AddDepth( additionalDepth );
 
       selectedForm.PlayTweenScale( selectedForm.cTransform.localScale, Vector3.one, 0.1f, delegate { return; } );
       selectedForm.PlayTweenPos(
@@ -123,8 +123,8 @@ public class FsmUnit_Play : FsmUnit
   public override void OnTouchMove( Vector2 pos )
   {
     if( null == selectedForm ) return;
-    Vector3 vieportPos = Camera.main.ScreenToViewportPoint( pos );
-    Vector3 worldPos   = Camera.main.ViewportToWorldPoint( vieportPos );
+    Vector3 viewportPos = Camera.main.ScreenToViewportPoint( pos );
+    Vector3 worldPos    = Camera.main.ViewportToWorldPoint( viewportPos );
     worldPos.z = 0;
     selectedForm.cTransform.position = worldPos + popupOffsetLocalToWorld;
   }

@@ -160,10 +160,10 @@ public class SaveLoader{
 		byte[] salt = System.Text.Encoding.ASCII.GetBytes(password.Length.ToString());
 		PasswordDeriveBytes secretKey = new PasswordDeriveBytes(password, salt);
 		
-		ICryptoTransform crytpoTransform = aes.CreateEncryptor(secretKey.GetBytes(32), secretKey.GetBytes(16));
+		ICryptoTransform cryptoTransform = aes.CreateEncryptor(secretKey.GetBytes(32), secretKey.GetBytes(16));
 		
 		MemoryStream memStream = new MemoryStream();
-		CryptoStream cryptoStream = new CryptoStream(memStream, crytpoTransform, CryptoStreamMode.Write);
+		CryptoStream cryptoStream = new CryptoStream(memStream, cryptoTransform, CryptoStreamMode.Write);
 		cryptoStream.Write(plainText, 0, plainText.Length);
 		cryptoStream.FlushFinalBlock();
 		
@@ -193,10 +193,10 @@ public class SaveLoader{
 		byte[] salt = System.Text.Encoding.ASCII.GetBytes(password.Length.ToString());
 		PasswordDeriveBytes secretKey = new PasswordDeriveBytes(password, salt);
 		
-		ICryptoTransform crytpoTransform = aes.CreateDecryptor(secretKey.GetBytes(32), secretKey.GetBytes(16));
+		ICryptoTransform cryptoTransform = aes.CreateDecryptor(secretKey.GetBytes(32), secretKey.GetBytes(16));
 		
 		MemoryStream memStream = new MemoryStream(encryptedBytes);
-		CryptoStream cryptoStream = new CryptoStream(memStream, crytpoTransform, CryptoStreamMode.Read);
+		CryptoStream cryptoStream = new CryptoStream(memStream, cryptoTransform, CryptoStreamMode.Read);
 		
 		byte[] plainBytes = new byte[encryptedBytes.Length];
 		
