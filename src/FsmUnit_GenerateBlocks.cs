@@ -52,7 +52,7 @@ public class FsmUnit_GenerateBlocks : FsmUnit
     // tweenPosCount indexes the three slots, so the timer must stop at 3 or the next tick would
     // read past the list.
     var target       = targetPos[ tweenPosCount++ ];
-    var initPosition = ( Vector2 )( target + offset );
+    var initPosition = target + offset;
 
     stage.data.forms.Add( form );
     form.PlayTweenPos( initPosition, target, 1, finishedTweenPos );

@@ -78,7 +78,6 @@ public class FsmUnit_Play : FsmUnit
 
     selectedForm = Picker.Pick<BlockForm>( ref pos, touchBlockFormLayer );
     if( null != selectedForm ) {
-      var blockFormPos = selectedForm.cTransform.localPosition;
       Vector3 touchingPos = stage.cTransform.worldToLocalMatrix * Camera.main.ViewportToWorldPoint( Camera.main.ScreenToViewportPoint( pos ) );
       var offsetedTouchingPos = touchingPos + popupOffset;
 
@@ -89,7 +88,7 @@ public class FsmUnit_Play : FsmUnit
 
       selectedForm.PlayTweenScale( selectedForm.cTransform.localScale, Vector3.one, 0.1f, delegate { return; } );
       selectedForm.PlayTweenPos(
-          blockFormPos, offsetedTouchingPos,
+          selectedFormPos, offsetedTouchingPos,
           0.1f, delegate { return; } );
     }
   }
@@ -99,16 +98,16 @@ public class FsmUnit_Play : FsmUnit
     if( null != selectedForm ) {
       // The drop target is the guide under the form's first block, picked in screen space, so
       // blockInfos offsets are measured from that block.
-      var blockPos = ( Vector2 ) Camera.main.WorldToViewportPoint( selectedForm.blocks[ 0 ].cTransform.position );
-      blockPos = ( Vector2 ) Camera.main.ViewportToScreenPoint( blockPos );
+      Vector2 blockPos = Camera.main.WorldToViewportPoint( selectedForm.blocks[ 0 ].cTransform.position );
+      blockPos = Camera.main.ViewportToScreenPoint( blockPos );
       selectedGuide = Picker.Pick<Guide>( ref blockPos, touchGuideLayer );
       if( null != selectedGuide && tryFit( selectedGuide.x, selectedGuide.y, selectedForm, ref selectedGuides ) ) {
         Vector3 fromPos   = stage.cTransform.worldToLocalMatrix * selectedForm.blocks[ 0 ].cTransform.position;
         Vector3 toPos     = stage.cTransform.worldToLocalMatrix * selectedGuide.cTransform.position;
 
-        fromPos += ( Vector3 ) selectedForm.offset;
+        fromPos += selectedForm.offset;
         // The 5-unit lift matches the y offset used when blocks are rebuilt on the grid.
-        toPos += ( Vector3 ) selectedForm.offset + ( Vector3 ) new Vector2( 0, 5 );
+        toPos += selectedForm.offset + new Vector3( 0, 5, 0 );
 
         selectedForm.PlayTweenPos( fromPos, toPos, 0.1f, finishedBlockFormFitToStage );
       } else {
