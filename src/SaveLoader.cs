@@ -155,7 +155,6 @@ public class SaveLoader{
 	private static byte[] Encrypt(byte[] inputData)
 	{
 		RijndaelManaged aes = new RijndaelManaged();		
-		byte[] plainText = inputData;
 		
 		byte[] salt = System.Text.Encoding.ASCII.GetBytes(password.Length.ToString());
 		PasswordDeriveBytes secretKey = new PasswordDeriveBytes(password, salt);
@@ -164,7 +163,7 @@ public class SaveLoader{
 		
 		MemoryStream memStream = new MemoryStream();
 		CryptoStream cryptoStream = new CryptoStream(memStream, cryptoTransform, CryptoStreamMode.Write);
-		cryptoStream.Write(plainText, 0, plainText.Length);
+		cryptoStream.Write(inputData, 0, inputData.Length);
 		cryptoStream.FlushFinalBlock();
 		
 		byte[] cipherBytes = memStream.ToArray();
@@ -188,17 +187,15 @@ public class SaveLoader{
 	{
 		RijndaelManaged aes = new RijndaelManaged();
 		
-		byte[] encryptedBytes = inputData;
-		
 		byte[] salt = System.Text.Encoding.ASCII.GetBytes(password.Length.ToString());
 		PasswordDeriveBytes secretKey = new PasswordDeriveBytes(password, salt);
 		
 		ICryptoTransform cryptoTransform = aes.CreateDecryptor(secretKey.GetBytes(32), secretKey.GetBytes(16));
 		
-		MemoryStream memStream = new MemoryStream(encryptedBytes);
+		MemoryStream memStream = new MemoryStream(inputData);
 		CryptoStream cryptoStream = new CryptoStream(memStream, cryptoTransform, CryptoStreamMode.Read);
 		
-		byte[] plainBytes = new byte[encryptedBytes.Length];
+		byte[] plainBytes = new byte[inputData.Length];
 		
 		int plainLength = cryptoStream.ReadAtLeast(plainBytes , plainBytes.Length, false);
 		System.Array.Resize(ref plainBytes, plainLength);
