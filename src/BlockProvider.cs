@@ -91,8 +91,8 @@ public class BlockProvider : BaseBehaviour {
     }
     void releaseBlock(Block block) {
         block.cTransform.parent = cTransform;
-        block.cTransform.localScale = new Vector3(1, 1, 1);
-        block.cTransform.localPosition = new Vector3(0, 0, 0);
+        block.cTransform.localScale = Vector3.one;
+        block.cTransform.localPosition = Vector3.zero;
         block.name = "block";
         block.gameObject.SetActive(false);
         blocks.Enqueue(block);

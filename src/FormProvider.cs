@@ -39,8 +39,8 @@ public class FormProvider : BaseBehaviour {
         form.blocks.Clear();
         form.cCollider.enabled = true;
         form.cTransform.parent = cTransform;
-        form.cTransform.localScale = new Vector3(1, 1, 1);
-        form.cTransform.localPosition = new Vector3(0, 0, 0);
+        form.cTransform.localScale = Vector3.one;
+        form.cTransform.localPosition = Vector3.zero;
         form.gameObject.SetActive(false);
         forms.Add(form);
     }
